@@ -258,7 +258,7 @@ public class GamePlayScript : MonoBehaviour {
 	void Button_Next_OnClick() {
 		Play_ButtonClickSound();
 		gameOverDialog.Hide();
-		Application.LoadLevel(Application.loadedLevel+1);
+		loadCarUnlockDialog();
 	}
 	void Button_Restart_OnClick() {
 		Play_ButtonClickSound();
@@ -585,6 +585,10 @@ public class GamePlayScript : MonoBehaviour {
 			GUI.DrawTexture( new Rect(0,0,Screen.width,Screen.height), bg_transparent);
 			restartDialog.OnGUI();
 		}
+		if(showUnlockDialog == 1 || showUnlockDialog == 2){
+			if(unlockCarDialog.isShown) unlockCarDialog.OnGUI(); else GUI_CarUnlock();
+		}
+		if(showHintDialog) GUI_CarHint();
 	}
 	
 	private void LoadHintDialog(){
@@ -604,6 +608,7 @@ public class GamePlayScript : MonoBehaviour {
 		}else if(numCar<4 && lvl_num >16){
 			texture_Bike = (Texture2D)Resources.Load("Help/bus4", typeof(Texture2D));
 		}
+		showHintDialog = texture_Bike != null;
 		if (showHintDialog){
 			button_Ok		= (GUISkin) Resources.Load("GUISkins/Hint/CarHint/Button_Ok",		typeof(GUISkin));
 			button_GetIt	= (GUISkin) Resources.Load("GUISkins/Hint/CarHint/Button_GetIt",	typeof(GUISkin));
@@ -651,8 +656,8 @@ public class GamePlayScript : MonoBehaviour {
 	public void UnlockCar_Yes_OnClick(){		
 		audio.PlayOneShot(sound_coinMixer);
 		PlayerPrefs.SetInt(unlockedName ,1);
-		totalcash -= unlockedCash;
-		totalcoins -= unlockedCoins;
+		totalcash = PlayerPrefs.GetInt("cash") - unlockedCash;
+		totalcoins = PlayerPrefs.GetInt("coins") - unlockedCoins;
 		// The assignment inside the ternary also writes 0 back into the field, so on-screen totals
 		// never go negative.
 		PlayerPrefs.SetInt("cash" , totalcash < 0 ? totalcash = 0 : totalcash);
