@@ -17,9 +17,8 @@ namespace UnityEngine {
 			clone.transform.position = position;
 			return clone;
 		}
-		public static void Destroy(Object obj) {
-			if (obj is Component c) c.gameObject.components.Remove(c);
-			else Engine.objects.Remove((GameObject)obj);
+		public static void Destroy(Object component) {
+			((Component)component).gameObject.components.Remove((Component)component);
 		}
 	}
 
@@ -89,10 +88,9 @@ namespace UnityEngine {
 		public Vector3(float x, float y, float z) { this.x = x; this.y = y; this.z = z; }
 		public static Vector3 zero { get { return new Vector3(0, 0, 0); } }
 		public static Vector3 operator +(Vector3 a, Vector3 b) { return new Vector3(a.x + b.x, a.y + b.y, a.z + b.z); }
-		public static Vector3 operator *(Vector3 a, float k) { return new Vector3(a.x * k, a.y * k, a.z * k); }
 		public static Vector3 Lerp(Vector3 a, Vector3 b, float t) {
 			t = Math.Clamp(t, 0, 1);
-			return a + (b + a * -1) * t;
+			return new Vector3(a.x + (b.x - a.x) * t, a.y + (b.y - a.y) * t, a.z + (b.z - a.z) * t);
 		}
 	}
 	public struct Quaternion { public static Quaternion identity; }
@@ -235,12 +233,12 @@ namespace UnityEngine {
 
 	// Saved to a file in the working directory, read back on first use.
 	public static class PlayerPrefs {
-		const string File_ = "playerprefs.txt";
+		const string FileName = "playerprefs.txt";
 		static Dictionary<string, string> values;
 		static Dictionary<string, string> Values {
 			get {
 				if (values == null)
-					values = File.Exists(File_) ? File.ReadAllLines(File_).Select(l => l.Split('\t')).ToDictionary(p => p[0], p => p[1]) : new Dictionary<string, string>();
+					values = File.Exists(FileName) ? File.ReadAllLines(FileName).Select(l => l.Split('\t')).ToDictionary(p => p[0], p => p[1]) : new Dictionary<string, string>();
 				return values;
 			}
 		}
@@ -251,7 +249,7 @@ namespace UnityEngine {
 		public static void SetInt(string key, int value) { SetString(key, value.ToString()); }
 		public static void SetFloat(string key, float value) { SetString(key, value.ToString()); }
 		public static void DeleteAll() { Values.Clear(); }
-		public static void Save() { File.WriteAllLines(File_, Values.Select(p => p.Key + "\t" + p.Value)); }
+		public static void Save() { File.WriteAllLines(FileName, Values.Select(p => p.Key + "\t" + p.Value)); }
 	}
 
 	public enum RuntimePlatform { WindowsPlayer, Android }
