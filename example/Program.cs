@@ -15,11 +15,11 @@ public static class Program {
 		// The finish line's report.
 		GameObject.FindWithTag("GamePlay").SendMessage("SetGameOverWithCrash", 1);
 		Frames(2);
-		Console.WriteLine("Screen: " + Screen());
+		Console.WriteLine("Screen: " + ScreenShows());
 		Console.WriteLine("Saved: stars " + PlayerPrefs.GetInt("level_star" + (level - 4)) + ", cash " + PlayerPrefs.GetInt("cash")
 			+ ", time " + PlayerPrefs.GetString("time") + ", levels " + PlayerPrefs.GetInt("levels"));
 		Press("Button_Next");
-		Console.WriteLine("Level asked for: " + Application.levelAsked + "; screen: " + Screen());
+		Console.WriteLine("Level asked for: " + Application.levelAsked + "; screen: " + ScreenShows());
 	}
 	
 	// Saves the car as the car-selection scene does, builds the level and runs its intro until the run
@@ -82,9 +82,9 @@ public static class Program {
 	// Presses the middle of what the last frame drew under that name.
 	public static void Press(string what) {
 		Rect r = GUI.drawn.Last(d => d.Key == what).Value;
-		Tap(r.x + r.width / 2, UnityEngine.Screen.height - r.y - r.height / 2);
+		Tap(r.x + r.width / 2, Screen.height - r.y - r.height / 2);
 	}
-	public static string Screen() {
+	public static string ScreenShows() {
 		return string.Join(", ", GUI.drawn.Select(d => d.Key));
 	}
 }
