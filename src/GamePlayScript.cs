@@ -133,8 +133,7 @@ public class GamePlayScript : MonoBehaviour {
 		GameplaySource.clip = GamePlaysound;
 		GameplaySource.loop = true;
 		GameplaySource.playOnAwake = true;
-		// Plays the clip on the component's own audio source, not on GameplaySource.
-		audio.Play();
+		GameplaySource.Play();
 		transform.gameObject.AddComponent(typeof(AudioSource));
 		cars_array = new ArrayList();		
 		totalcash = PlayerPrefs.GetInt("score",0);
@@ -519,7 +518,7 @@ public class GamePlayScript : MonoBehaviour {
 	           	 musicButtonOn.SetActive(false);						
 				 musicButtonOff.SetActive(true);
 				 GameplaySource.clip= GamePlaysound;
-				 audio.Play();
+				 GameplaySource.Play();
 				
 			}		
 			if(Input.GetMouseButtonDown(0) && hit.collider.gameObject == musicButtonOff)

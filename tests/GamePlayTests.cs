@@ -222,6 +222,13 @@ public class GamePlayTests {
 		Program.Tap(40, 40);
 		Assert.True(music.isPlaying);
 		Assert.NotNull(GameObject.Find("Music Off"));
+		
+		// A camera with an audio source of its own: the music is not played there, so off stops it.
+		PlayerPrefs.SetString("selected_car", "bus1");
+		AudioSource own = Program.BuildScene(4).gameObject.AddComponent<AudioSource>();
+		Program.Frames(Program.Step);
+		Program.Tap(40, 40);
+		Assert.False(own.isPlaying);
 	}
 	
 	[Fact]
