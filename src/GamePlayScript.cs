@@ -364,17 +364,17 @@ public class GamePlayScript : MonoBehaviour {
 	
 	//----------------------Tick-------------------//
 	public void SetGameOverWithCrash(int val) {
-		int timerer = gameTimer.GetElapsedTime();
-		PlayerPrefs.SetString("time" , timerer +" sec");
-		PlayerPrefs.SetInt("mm", timerer / 60);
-		PlayerPrefs.SetInt("ss", timerer % 60);
+		int elapsedTime = gameTimer.GetElapsedTime();
+		PlayerPrefs.SetString("time" , elapsedTime +" sec");
+		PlayerPrefs.SetInt("mm", elapsedTime / 60);
+		PlayerPrefs.SetInt("ss", elapsedTime % 60);
 		Handheld.Vibrate();
 		// formula  = (level - 3)*100 + ((worst time - final time )*1m/60s +CarScore) + Life		
 		int levelValue = (Application.loadedLevel-3)*100;
 		// Time bonus in points, where 60 seconds under the worst time is worth 100. Level index 1
 		// (worst 30) finished at 24 gives (30-24)/60*100 = 10. Over the worst time it goes
 		// negative.
-		float timeValue = ((Level_WorstTime[Application.loadedLevel - 4] - timerer)/60f) * 100;
+		float timeValue = ((Level_WorstTime[Application.loadedLevel - 4] - elapsedTime)/60f) * 100;
 		int carDurabilityValue = PlayerPrefs.GetInt("carscore");
 		int[] LifeValues = {25,50,100,100,100,100};
 
@@ -432,15 +432,15 @@ public class GamePlayScript : MonoBehaviour {
 			// -1 means no time has been stored yet, so the first clear always writes one. After
 			// that, only a faster time replaces it.
 			if(PlayerPrefs.GetInt("time_level"+(Application.loadedLevel-4), -1) == -1){
-				PlayerPrefs.SetInt("time_level"+(Application.loadedLevel-4), timerer);
+				PlayerPrefs.SetInt("time_level"+(Application.loadedLevel-4), elapsedTime);
 				PlayerPrefs.Save();
 			}
-			if(timerer < PlayerPrefs.GetInt("time_level"+(Application.loadedLevel-4), 0)){
-				PlayerPrefs.SetInt("time_level"+(Application.loadedLevel-4), timerer);
+			if(elapsedTime < PlayerPrefs.GetInt("time_level"+(Application.loadedLevel-4), 0)){
+				PlayerPrefs.SetInt("time_level"+(Application.loadedLevel-4), elapsedTime);
 				PlayerPrefs.Save();
 			}
 			
-			if (timerer <= good){
+			if (elapsedTime <= good){
 				//-----------------3 stars -------
 				gameOverDialog.Show(val,3);				
 				if((level - 4)>= 5)
@@ -453,7 +453,7 @@ public class GamePlayScript : MonoBehaviour {
 				if(PlayerPrefs.GetInt("level_star"+(Application.loadedLevel-4), 0) < 3){
 					PlayerPrefs.SetInt("level_star"+(Application.loadedLevel-4), 3);
 				}								
-			}else if(timerer <= (good) + ((bad - good)/2)){
+			}else if(elapsedTime <= (good) + ((bad - good)/2)){
 				//-----------------2 stars -------
 				gameOverDialog.Show(val,2);					
 				if((level - 4)>= 5)
@@ -465,7 +465,7 @@ public class GamePlayScript : MonoBehaviour {
 				if(PlayerPrefs.GetInt("level_star"+(Application.loadedLevel-4), 0) < 2){
 					PlayerPrefs.SetInt("level_star"+(Application.loadedLevel-4), 2);
 				}				
-			}else if(timerer >  ((good) + ((bad - good)/2))){
+			}else if(elapsedTime >  ((good) + ((bad - good)/2))){
 				//----------------1 Star ----------
 				gameOverDialog.Show(val,1);							
 				if((level - 4)>= 5)
