@@ -620,9 +620,9 @@ public class GamePlayScript : MonoBehaviour {
 			// With no hint to show, the game stays paused while the level name slides in. Its
 			// oncomplete calls f1, which starts the run.
 			PauseGame();			
-			float time_Delay = 0.2f;
-			label.transform.localPosition = new Vector3(time_Delay,label.transform.localPosition.y,label.transform.localPosition.z);
-			iTween.MoveTo(label, iTween.Hash("x", Utils.getX(time_Delay), "easetype", "easeInOutBack", "loopType", "none","oncomplete","f1","oncompletetarget",gameObject));
+			float label_x = 0.2f;
+			label.transform.localPosition = new Vector3(label_x,label.transform.localPosition.y,label.transform.localPosition.z);
+			iTween.MoveTo(label, iTween.Hash("x", Utils.getX(label_x), "easetype", "easeInOutBack", "loopType", "none","oncomplete","f1","oncompletetarget",gameObject));
 		}
 	}
 	
